@@ -36,6 +36,7 @@ public class BOSSslimeai : MonoBehaviour
         i = Random.Range(1, 4); 
        
         bossHP = 1000;
+        gemmed = false;
         attackTime = 6;
         middleAttackCD = 6;
 
