@@ -22,11 +22,9 @@ public static class Level
         return renderer;
     }
 
-    static GameObject Sign(string name, GameObject owner)
+    static void Sign(string name, GameObject owner)
     {
-        var sign = Make(name, owner.transform.position.x, owner.transform.position.y + 30, parent: owner);
-        sign.SetActive(false);
-        return sign;
+        Make(name, owner.transform.position.x, owner.transform.position.y + 30, parent: owner).SetActive(false);
     }
 
     public static void Lay()
