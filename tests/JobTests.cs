@@ -177,6 +177,8 @@ public class JobTests : Session
         Assert.Equal("platformB", Get("slimeSim", "enemySimulation.charaOnPlatform"));
         Assert.Equal("True", Get("slimeSim", "enemySimulation.charging"));
         Assert.InRange(Vector("slimeSim", "position")[0], 527, 533);
+        Run("wait 124", "collision exit ground slimeSim", "wait 1");
+        Assert.Equal(new float[] { 50, 500 }, Vector("slimeSim", "Rigidbody2D.velocity"));
         Run("wait 130");
         Assert.Equal(500, Vector("slimeSim", "Rigidbody2D.velocity")[1]);
         Run("trigger enter keeperA slimeSim", "trigger exit slimeEye", "hold G 1");

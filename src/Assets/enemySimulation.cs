@@ -103,7 +103,7 @@ public class enemySimulation : MonoBehaviour
                 {
                     stop = true;
                     enemySim.velocity = new Vector2(0, enemySim.velocity.y);
-                    chargedJump(-50f, Mathf.Abs(charaOnPlatform.transform.position.y-gameObject.transform.position.y)*50);
+                    chargedJump(goToPlatformX < charaOnPlatform.transform.position.x ? 50f : -50f, Mathf.Abs(charaOnPlatform.transform.position.y-gameObject.transform.position.y)*50);
                 }
                 else//platform typical jump enemy - player
                 {
