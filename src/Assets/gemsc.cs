@@ -10,7 +10,7 @@ public class gemsc : MonoBehaviour
     void Start()
     {
 		anim = GetComponent<Animator>();
-		can = Mathf.RoundToInt(Random.Range(5, 10));
+		can = Random.Range(5, 10);
 	}
 
 	private void OnTriggerEnter2D(Collider2D collision)

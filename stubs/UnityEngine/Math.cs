@@ -109,7 +109,6 @@ namespace UnityEngine
     {
         public static float Round(float f) => MathF.Round(f);
 
-        public static int RoundToInt(float f) => (int)MathF.Round(f);
 
         public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
 

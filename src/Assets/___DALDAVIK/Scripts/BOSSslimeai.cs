@@ -79,19 +79,19 @@ public class BOSSslimeai : MonoBehaviour
                     attackL();
                     i = Random.Range(1, 4);
                     cd = 0;
-                    attackTime = (Random.Range(3, 5));
+                    attackTime = Random.Range(3, 5);
                     break;
                 case 2:
                     attackM();
                     i = Random.Range(1, 4);
                     cd = 0;
-                    attackTime = (Random.Range(4, 5));
+                    attackTime = Random.Range(4, 5);
                     break;
                 case 3:
                     attackH();
                     i = Random.Range(1, 4);
                     cd = 0;
-                    attackTime = (Random.Range(5, 7));
+                    attackTime = Random.Range(5, 7);
                     break;
 
             }
@@ -109,24 +109,24 @@ public class BOSSslimeai : MonoBehaviour
     public void attackL()
     {
         animSopa.SetTrigger("hit");
-        summonMeteor(Mathf.RoundToInt((Random.Range(2, 6))));
+        summonMeteor(Random.Range(2, 6));
     }
     public void attackM()
     {
         animSopa.SetTrigger("hit");
-        summonMeteor(Mathf.RoundToInt((Random.Range(4, 7))));
+        summonMeteor(Random.Range(4, 7));
     }
 
     public void attackH()
     {
         animSopa.SetTrigger("hit");
-        summonMeteor(Mathf.RoundToInt((Random.Range(5, 9))));
+        summonMeteor(Random.Range(5, 9));
     }
 
     public void attackMiddleM()
     {
         animSopa.SetTrigger("hit");
-        summonMeteorMiddle(Mathf.RoundToInt((Random.Range(3, 7))));
+        summonMeteorMiddle(Random.Range(3, 7));
 
     }
 
@@ -138,7 +138,7 @@ public class BOSSslimeai : MonoBehaviour
             bossHpSprite2.color = new Color(bossHpSprite2.color.r, bossHpSprite2.color.g, bossHpSprite2.color.b, 255);
             bossHpSprite.color = new Color(bossHpSprite.color.r, bossHpSprite.color.g, bossHpSprite.color.b, 255);
 
-            bossHP = bossHP - Mathf.RoundToInt(Random.Range(40, 75));
+            bossHP = bossHP - Random.Range(40, 75);
             bossHPbar.transform.localScale = new Vector3(bossHP / 1000, 1, 1);
 
             if (bossHP < 700f && gem1 == false)
@@ -146,7 +146,7 @@ public class BOSSslimeai : MonoBehaviour
                 gemmed = true;
                 gem1 = true;
 
-                if (Mathf.RoundToInt(Random.Range(1, 3)) == 1)
+                if (Random.Range(1, 3) == 1)
                 {
                    
                     Instantiate(gem, new Vector3(-168f, -64f, 0), Quaternion.identity);
@@ -163,7 +163,7 @@ public class BOSSslimeai : MonoBehaviour
             {
                 gemmed = true;
                 gem2 = true;
-                if (Mathf.RoundToInt(Random.Range(1, 3)) == 1)
+                if (Random.Range(1, 3) == 1)
                 {
                     Instantiate(gem, new Vector3(-168f, -64f, 0), Quaternion.identity);
                           
@@ -179,7 +179,7 @@ public class BOSSslimeai : MonoBehaviour
                 gemmed = true;
                 gem3 = true;
 
-                if (Mathf.RoundToInt(Random.Range(1, 3)) == 1)
+                if (Random.Range(1, 3) == 1)
                 {
                     Instantiate(gem, new Vector3(-168f, -64f, 0), Quaternion.identity);
 
