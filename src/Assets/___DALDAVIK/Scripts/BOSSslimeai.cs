@@ -12,7 +12,7 @@ public class BOSSslimeai : MonoBehaviour
     public GameObject bossHPbar;
     
     public int damageCD;
-    int i;
+    int nextAttack;
 
     float cd;
     float bossHP;
@@ -33,7 +33,7 @@ public class BOSSslimeai : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        i = Random.Range(1, 4); 
+        nextAttack = Random.Range(1, 4); 
        
         bossHP = 1000;
         gemmed = false;
@@ -73,23 +73,23 @@ public class BOSSslimeai : MonoBehaviour
         cd += Time.deltaTime;
         if(cd> attackTime)
         {
-            switch (i)
+            switch (nextAttack)
             {
                 case 1:
                     attackL();
-                    i = Random.Range(1, 4);
+                    nextAttack = Random.Range(1, 4);
                     cd = 0;
                     attackTime = Random.Range(3, 5);
                     break;
                 case 2:
                     attackM();
-                    i = Random.Range(1, 4);
+                    nextAttack = Random.Range(1, 4);
                     cd = 0;
                     attackTime = Random.Range(4, 5);
                     break;
                 case 3:
                     attackH();
-                    i = Random.Range(1, 4);
+                    nextAttack = Random.Range(1, 4);
                     cd = 0;
                     attackTime = Random.Range(5, 7);
                     break;
