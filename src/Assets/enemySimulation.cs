@@ -77,10 +77,10 @@ public class enemySimulation : MonoBehaviour
             }
             else
             {
-                float abs1 = charaOnPlatform.transform.position.x - 70;
-                float abs2 = charaOnPlatform.transform.position.x + 70;
+                float leftSideX = charaOnPlatform.transform.position.x - 70;
+                float rightSideX = charaOnPlatform.transform.position.x + 70;
                 //finding closet goTo platform x
-                if (Mathf.Abs(gameObject.transform.position.x - abs1) < Mathf.Abs(gameObject.transform.position.x - abs2))
+                if (Mathf.Abs(gameObject.transform.position.x - leftSideX) < Mathf.Abs(gameObject.transform.position.x - rightSideX))
                 {
                     goToPlatformX = charaOnPlatform.transform.position.x - 70;
                 }
