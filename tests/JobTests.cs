@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Xunit;
 
-// One test for each job of ../shared/JOBS.md, through the level as example/ lays it out.
+// One test for each job of the game, through the level as example/ lays it out.
 public class JobTests : Session
 {
     [Fact]
