@@ -109,7 +109,6 @@ namespace UnityEngine
     {
         public static float Round(float f) => MathF.Round(f);
 
-
         public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
 
         public static float Abs(float f) => MathF.Abs(f);
