@@ -82,11 +82,11 @@ public class enemySimulation : MonoBehaviour
                 //finding closet goTo platform x
                 if (Mathf.Abs(gameObject.transform.position.x - leftSideX) < Mathf.Abs(gameObject.transform.position.x - rightSideX))
                 {
-                    goToPlatformX = charaOnPlatform.transform.position.x - 70;
+                    goToPlatformX = leftSideX;
                 }
                 else
                 {
-                    goToPlatformX = charaOnPlatform.transform.position.x + 70;
+                    goToPlatformX = rightSideX;
                 }
 
 
